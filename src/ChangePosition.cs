@@ -20,12 +20,11 @@ public class ChangePosition : MonoBehaviour
 
         float newX, newY;
 
-        // newX is computed but the stored x keeps its current value.
         newX = Mathf.Lerp(target.transform.localPosition.x, OX, ratioFactor);
 
         newY = Mathf.Lerp(target.transform.localPosition.y, OY, ratioFactor);
 
-        target.transform.localPosition = new Vector3(target.transform.localPosition.x, newY, target.position.z);
+        target.transform.localPosition = new Vector3(newX, newY, target.position.z);
     }
 
     private void CalculateFactor()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AdAdapter : MonoBehaviour {
+
+	public bool m_showAlways;
+}

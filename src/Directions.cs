@@ -1,0 +1,7 @@
+public enum Directions
+{
+	left,
+	right,
+	forward,
+	back
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RateMeLikeMe : MonoBehaviour {
+
+	public bool m_showAlways;
+}

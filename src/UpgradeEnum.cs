@@ -1,0 +1,7 @@
+public enum UpgradeEnum
+{
+	Battery,
+	Magnet,
+	Coins,
+	Multiplier
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VibrationManager : MonoBehaviour {
+
+	public static void PlayCollectingEnergy()
+	{
+		Handheld.Vibrate();
+	}
+}
