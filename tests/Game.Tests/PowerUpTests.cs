@@ -49,8 +49,11 @@ public class PowerUpTests
 		Assert.False(energy.gameObject.activeSelf);
 		Assert.Same(scene.bank.transform, energy.transform.parent);
 		Assert.True(scene.pickupAudio.pitch > 1f);
+		Material plane = scene.block.GetPlane().GetComponent<Renderer>().material;
+		Assert.Equal(Color.blue, plane.color);
 		for (int i = 0; i < 5; i++) Engine.Step(0.5f);
 		Assert.Equal(1f, scene.pickupAudio.pitch);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), plane.color);
 	}
 
 	[Fact]
