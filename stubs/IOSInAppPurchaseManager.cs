@@ -28,7 +28,7 @@ public class ISN_Result
 	}
 
 	public bool IsSucceeded { get; private set; }
-	public string Error { get; set; }
+	public string Error { get; private set; }
 }
 
 public class IOSStoreKitRestoreResult : ISN_Result
