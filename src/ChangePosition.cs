@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves target toward (OX, OY) in local space by a fraction set by the screen's height-to-width
+/// Moves target toward (OX, OY) in local space by a fraction set by the screen's width-to-height
 /// ratio.
 /// </summary>
 public class ChangePosition : MonoBehaviour
@@ -33,8 +33,8 @@ public class ChangePosition : MonoBehaviour
 
         float maxAspectRatio = 3 / 4f;
 
-        // Height over width, so a 1920x1080 portrait screen gives 1.78, a 1024x768 one gives 1.33.
-        float currentAR = Screen.height / (float)Screen.width;
+        // Width over height, so a 1080x1920 portrait screen gives 0.5625, a 768x1024 one gives 0.75.
+        float currentAR = Screen.width / (float)Screen.height;
 
         float dif = maxAspectRatio - minAspectRatio;
         float currDif = currentAR - minAspectRatio;

@@ -114,8 +114,9 @@ public class CustomAdsManager : MonoBehaviour {
 	private void ClearAll(){
 		PlayerPrefsAdapter.PlayFabJosnString = string.Empty;
 		PlayerPrefsAdapter.GamesInfoJSON = string.Empty;
-		contentList.Clear ();
-		gamesInfo.Clear ();
+		PlayerPrefsAdapter.PlayFabContentVersion = string.Empty;
+		contentList = null;
+		gamesInfo = null;
 	}
 
 	//Controll probability of popping up games ads

@@ -247,8 +247,7 @@ public class GooglePlay : PlayQueueCommand, IRanking
     {
         string _achievement = m_achievementMapping.First(v => v.achievementEnum == achievement).achievementId;
         GPAchievement ach = GooglePlayManager.Instance.GetAchievement(_achievement);
-        // GetAchievement can return null for an unknown id, and then this line throws.
-        return ach.State == GPAchievementState.STATE_UNLOCKED;
+        return ach != null && ach.State == GPAchievementState.STATE_UNLOCKED;
     }
 
     #region API HANDLES

@@ -89,8 +89,7 @@ public class HttpRequest : MonoBehaviour
 				p_fileData = null;
 				p_error = RequestError.TIMEOUT;
 
-				// Only the timeout branch disposes the request, since it is abandoned while still
-				// running.
+				// The timeout branch disposes the request, since it is abandoned while still running.
 				m_wwwRequest.Dispose();
 				m_wwwRequest = null;
 
@@ -100,10 +99,14 @@ public class HttpRequest : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// Starting a new request replaces any one still pending; its result is no longer reported.
+	/// Starting a new request disposes any one still pending; its result is no longer reported.
 	/// </summary>
 	public void SendRequest(string url, float timeout, WWWForm form = null)
 		{
+			if(m_wwwRequest != null)
+			{
+				m_wwwRequest.Dispose();
+			}
 			m_timeout = timeout;
 			p_error = RequestError.NONE;
 			p_errorMessage = null;

@@ -87,7 +87,6 @@ public class PlayFabManager : MonoBehaviour
 			CustomId = SystemInfo.deviceUniqueIdentifier };
 		PlayFabClientAPI.LoginWithCustomID(request, result => {
 			GetGamesInfo ();
-			GetContentListJSON ();
 		}, 
 			error => { Debug.Log ("Error logging in player with custom ID:");  Debug.Log(error.ErrorMessage); });
 	}
@@ -99,7 +98,11 @@ public class PlayFabManager : MonoBehaviour
 			Key = key
 		};
 
-		PlayFabClientAPI.GetContentDownloadUrl(getContentDownloadUrlRequest, OnGetContentDownloadURLSuccess, OnPlayFabError);
+		PlayFabClientAPI.GetContentDownloadUrl(getContentDownloadUrlRequest, OnGetContentDownloadURLSuccess, error => {
+			OnPlayFabError (error);
+			contentIndex++;
+			canDownloadContent = true;
+		});
 	}
 
 
@@ -198,5 +201,6 @@ public class PlayFabManager : MonoBehaviour
 		if (PlayerPrefsAdapter.PlayFabVersion != result.Data [contentVersionKey]) {
 			PlayerPrefsAdapter.PlayFabVersion = result.Data [contentVersionKey];
 		}
+		GetContentListJSON ();
 	}
 }

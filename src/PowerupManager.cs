@@ -70,6 +70,7 @@ public class PowerupManager : MonoBehaviour {
         SoundManager.PlayPickupSfx(0);
         collectedBonusesInRow++;
 		collectingTimer = 0;
+		StopCoroutine("changePitch");
 		StartCoroutine("changePitch");
 		powerup.ApplyPowerup();
 		planePulseOnPickup.PulseToColor( powerup.planePulseColor );

@@ -1,7 +1,9 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using PlayFab;
 using UnityEngine;
 using Xunit;
 
@@ -59,9 +61,34 @@ public class CrossPromotionTests
 		Assert.True(scene.ranking.p_rankingInstance.p_IsAuthenticated);
 
 		File.Delete(Path.Combine(Application.persistentDataPath, Files[0]));
-		TestScene.Relaunch(scene);
+		scene = TestScene.Relaunch(scene);
 		Assert.Equal("", PlayerPrefsAdapter.PlayFabJosnString);
 		Assert.Equal("", PlayerPrefsAdapter.GamesInfoJSON);
+		Engine.Run(3.5f);
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Files[0])));
+		Assert.True(scene.buttonAds.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PlayFabManagerDownloadsTheOtherFilesWhenOneCannotBeHad()
+	{
+		Engine.Reset();
+		new GameScene();
+		string title = Path.Combine(Application.persistentDataPath, "title");
+		foreach (string file in Directory.GetFiles(PlayFabSettings.TitleFolder, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(title, Path.GetRelativePath(PlayFabSettings.TitleFolder, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		PlayFabSettings.TitleFolder = title;
+		for (int i = 0; i < 200 && PlayerPrefsAdapter.PlayFabJosnString == ""; i++) Engine.Step(0.02f);
+		File.Delete(Path.Combine(title, "content", "ads", Files[0]));
+		Engine.Run(0.5f);
+
+		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, Files[0])));
+		foreach (string file in Files.Skip(1))
+			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, file)), file);
 	}
 
 	[Fact]

@@ -39,15 +39,18 @@ public class RankingTests
 	public void GooglePlaySignsInReportsScoresAndFollowsTheAchievementRules()
 	{
 		Engine.Reset();
-		RCAchievement frenzy = RCAchievement.achievement_booster_frenzy, hidden = (RCAchievement)1;
+		RCAchievement frenzy = RCAchievement.achievement_booster_frenzy, hidden = (RCAchievement)1, unknown = (RCAchievement)2;
 		var rankingObject = new GameObject("Ranking");
 		rankingObject.AddComponent<GooglePlay>();
 		RankingCloudAdapter adapter = rankingObject.AddComponent<RankingCloudAdapter>();
 		adapter.leaderboardsCfg = new[] { new LeaderboardCfg { leaderboardEnum = Board, leaderboardId = "high_score" } };
 		adapter.achievementsCfg = new[] {
 			new AchievementsCfg { achievementEnum = frenzy, achievementId = "frenzy" },
-			new AchievementsCfg { achievementEnum = hidden, achievementId = "hidden" } };
-		adapter.hiddenAchievements = new[] { new AchivementReveal { achivementTrigger = frenzy, achivementToReveal = hidden } };
+			new AchievementsCfg { achievementEnum = hidden, achievementId = "hidden" },
+			new AchievementsCfg { achievementEnum = unknown, achievementId = "unknown" } };
+		adapter.hiddenAchievements = new[] {
+			new AchivementReveal { achivementTrigger = unknown, achivementToReveal = hidden },
+			new AchivementReveal { achivementTrigger = frenzy, achivementToReveal = hidden } };
 		GooglePlayManager service = GooglePlayManager.Instance;
 		service.Achievements.Add(new GPAchievement { Id = "frenzy", State = GPAchievementState.STATE_REVEALED });
 		service.Achievements.Add(new GPAchievement { Id = "hidden", State = GPAchievementState.STATE_HIDDEN, TotalSteps = 10 });

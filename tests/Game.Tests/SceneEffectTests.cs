@@ -29,9 +29,9 @@ public class SceneEffectTests
 	}
 
 	[Theory]
-	[InlineData(1920, 1080, 10f, 20f)]
-	[InlineData(1024, 768, 50f, 100f)]
-	[InlineData(1024, 672, 30f, 60f)]
+	[InlineData(1080, 1920, 10f, 20f)]
+	[InlineData(768, 1024, 50f, 100f)]
+	[InlineData(672, 1024, 30f, 60f)]
 	public void ChangePositionMovesTheTargetByTheScreenShape(int width, int height, float x, float y)
 	{
 		Engine.Reset();
