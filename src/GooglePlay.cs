@@ -28,7 +28,7 @@ public class GooglePlay : PlayQueueCommand, IRanking
     {
         // Needs both our own flag and a live connection; a connection dropped without a state
         // event still blocks calls.
-        get { return this.m_isAuthenticated && GooglePlayConnection.Instance.IsConnectedByPrisario; }
+        get { return this.m_isAuthenticated && GooglePlayConnection.Instance.IsConnected; }
     }
 
     public bool p_WasLoggedIn

@@ -91,11 +91,11 @@ public class GooglePlayConnection
 		get { return s_instance ?? (s_instance = new GooglePlayConnection()); }
 	}
 
-	public bool IsConnectedByPrisario { get; private set; }
+	public bool IsConnected { get; private set; }
 
 	public void Connect()
 	{
-		IsConnectedByPrisario = true;
+		IsConnected = true;
 		GooglePlayManager.Instance.player = new GooglePlayerTemplate { playerId = SystemInfo.deviceUniqueIdentifier };
 		ActionConnectionStateChanged?.Invoke(GPConnectionState.STATE_CONNECTED);
 		ActionPlayerConnected?.Invoke();
