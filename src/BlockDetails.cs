@@ -19,7 +19,6 @@ public class BlockDetails : MonoBehaviour {
     public GameObject GetPlane()
     {
         // Needs a child named "Plane"; otherwise gameObject is read from null.
-        GameObject plane=this.transform.FindChild("Plane").gameObject;
-        return plane;
+        return this.transform.FindChild("Plane").gameObject;
     }
 }

@@ -40,9 +40,7 @@ public class ChangePosition : MonoBehaviour
         float currDif = currentAR - minAspectRatio;
 
         // 9:16 maps to 0 and 3:4 to 1; Mathf.Lerp clamps the factor to that range.
-        float ratio = currDif / dif;
-
-        ratioFactor = ratio;
+        ratioFactor = currDif / dif;
 
     }
 }

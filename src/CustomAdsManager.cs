@@ -65,7 +65,6 @@ public class CustomAdsManager : MonoBehaviour {
 		//Read PlayFabJSON string and covert that into list of image
 		string contentString = PlayerPrefsAdapter.PlayFabJosnString;
 		if (contentString != string.Empty) {
-			contentList = new List<ContentInfo> ();
 			contentList = PlayFab.SimpleJson.DeserializeObject<GetContentListResult> (PlayerPrefsAdapter.PlayFabJosnString).Contents;
 		}
 	}
@@ -78,9 +77,9 @@ public class CustomAdsManager : MonoBehaviour {
 			JSONArray gamesInfoJSON = JSONNode.Parse (PlayerPrefsAdapter.GamesInfoJSON) as JSONArray;
 			gamesInfo = new List<GamesInfo> ();
 			for (int i = 0; i < gamesInfoJSON.Count; i++) {
-				gamesInfo.Add (new GamesInfo (gamesInfoJSON.AsArray [i] ["GameName"].Value,
-					gamesInfoJSON.AsArray [i] ["GameID"].Value,
-					gamesInfoJSON.AsArray [i] ["Probability"].AsFloat));
+				gamesInfo.Add (new GamesInfo (gamesInfoJSON [i] ["GameName"].Value,
+					gamesInfoJSON [i] ["GameID"].Value,
+					gamesInfoJSON [i] ["Probability"].AsFloat));
 			}
 		}
 	}
@@ -98,10 +97,9 @@ public class CustomAdsManager : MonoBehaviour {
 		if (contentList != null) {
 			foreach (var text in contentList) {
 				var path = Application.persistentDataPath + text.Key.Substring (text.Key.IndexOf ('/'));
-				var isFileExits = File.Exists (path);
-				if (!isFileExits) {
+				if (!File.Exists (path)) {
 					ClearAll ();
-					return isFileExits;
+					return false;
 				}
 			}
 			return true;

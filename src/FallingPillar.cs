@@ -95,9 +95,8 @@ public class FallingPillar : MonoBehaviour {
 		curvePoint = Mathf.Repeat(curvePoint, 1);
 		float degrees = motionCurve.Evaluate(curvePoint);
 		degrees *= DegreesToRotate;
-		float toRot = degrees;
 		if (Cdist>0){
-			this.rotate(toRot);
+			this.rotate(degrees);
 		}
 		else{
 			setDestionationTransform();

@@ -40,7 +40,6 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
 			// Keeps 74.6% of the height at aspect 0.5625 and all of it at 0.75; Lerp clamps
 			// RatioFactor to 0..1.
 			float cutHeight = tex.height * Mathf.Lerp(0.746f, 1f, RatioFactor());
-			float newX = (tex.width - cutWidth) / 2;
 			float newY = (tex.height - cutHeight) / 2;
 
 			// The crop starts at newY, so the same amount is trimmed from top and bottom.
@@ -61,21 +60,19 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
 	/// 0.5. Values outside that range fall outside 0..1.
 	/// </summary>
 	public float RatioFactor(){
-		float aspect = 0f;
 		float value = 0f;
 		float MinAspect = 0.5625f;
 		float MaxAspect = 0.75f;
 		// A square screen counts as landscape, but both branches then give 1.
 		if (IsPortrait ()) {
-			value = (float)Screen.width / (float)Screen.height;
+			value = Screen.width / (float)Screen.height;
 		} else {
-			value = (float)Screen.height / (float)Screen.width;
+			value = Screen.height / (float)Screen.width;
 		}
 		//Compering
 		float MaxRestrict = MaxAspect - MinAspect;
 		float Restrict = value - MinAspect;
-		aspect = (Restrict / MaxRestrict);
-		return aspect;
+		return Restrict / MaxRestrict;
 	}
 
 	private bool IsPortrait(){

@@ -102,10 +102,8 @@ public class IAPAndroidPluginAdapter : MonoBehaviour, IStoresMethod
 		IAPManager.DebugLog( "Connection Responce: " + result.response.ToString() + " " + result.message );
 	}
 
-	void OnRetrieveProductsFinished(BillingResult e)
+	void OnRetrieveProductsFinished(BillingResult result)
 	{
-		BillingResult result = e;
-		
 		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -=  OnRetrieveProductsFinished;
 		if ( result.isSuccess == true) 
 		{

@@ -109,8 +109,7 @@ public class PlayFabManager : MonoBehaviour
 	private void OnGetContentDownloadURLSuccess(GetContentDownloadUrlResult result)
 	{
 		Debug.Log (string.Format ("Endpoint URL Recieved: {0}", result.URL));
-		GetContentDownloadUrlRequest request = new GetContentDownloadUrlRequest ();
-		request = (GetContentDownloadUrlRequest)result.Request;
+		GetContentDownloadUrlRequest request = (GetContentDownloadUrlRequest)result.Request;
 		GetFile (result.URL, request.Key);
 	}
 		
@@ -157,7 +156,6 @@ public class PlayFabManager : MonoBehaviour
 	private void SaveImageOnDisc(){
 		string errorMessage = fileRequest.p_errorMessage;
 		bool noError = fileRequest.p_error == HttpRequest.RequestError.NONE;
-		HttpRequest.RequestError error = fileRequest.p_error;
 
 		try {
 			if (noError) {
@@ -172,7 +170,6 @@ public class PlayFabManager : MonoBehaviour
 		}
 
 		if (!noError) {
-			error = HttpRequest.RequestError.OTHER;
 			Debug.LogWarning (errorMessage);
 		}	
 		contentIndex++;

@@ -50,7 +50,7 @@ public class PowerupManager : MonoBehaviour {
 		{
 			if ( def.IsPickup )
 			{
-				pickUpList.Add( (Pickup)def );
+				pickUpList.Add( def );
 			}
 		}
 	}
@@ -118,9 +118,7 @@ public class PowerupManager : MonoBehaviour {
 	{
 		PowerUpMultiplierDefinition def = instance.powerupDefinitionList.Find( x => x.Type == type );
 
-		float minValue = def.MinValue;
-		float maxValue = def.MaxValue;
-			return instance.upgradeToMultiplierAdapter.GetValue(type, minValue, maxValue);
+		return instance.upgradeToMultiplierAdapter.GetValue(type, def.MinValue, def.MaxValue);
 	}
 
 	public static float GetSharpTurnMultiplier() 

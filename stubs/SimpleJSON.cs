@@ -51,11 +51,6 @@ namespace SimpleJSON
 		{
 			get { return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0f; }
 		}
-
-		public JSONArray AsArray
-		{
-			get { return this as JSONArray; }
-		}
 	}
 
 	public class JSONArray : JSONNode
