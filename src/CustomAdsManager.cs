@@ -95,8 +95,8 @@ public class CustomAdsManager : MonoBehaviour {
 	// Check if content on disc is missing
 	private bool IsDownloadAllContent(){
 		if (contentList != null) {
-			foreach (var text in contentList) {
-				var path = Application.persistentDataPath + text.Key.Substring (text.Key.IndexOf ('/'));
+			foreach (var content in contentList) {
+				var path = Application.persistentDataPath + content.Key.Substring (content.Key.IndexOf ('/'));
 				if (!File.Exists (path)) {
 					ClearAll ();
 					return false;

@@ -46,23 +46,23 @@ public class FallingPillar : MonoBehaviour {
 		case Directions.left:
 			// The pivot is a bottom edge of the child collider's world bounds on the side it falls
 			// toward; dirIndicator sets the rotation sign.
-			Bounds  boundsLeft = GetComponentInChildren<Collider> ().bounds;
-			rotationPoint = new Vector3 (boundsLeft.min.x, boundsLeft.min.y, boundsLeft.min.z);
+			Bounds  bounds = GetComponentInChildren<Collider> ().bounds;
+			rotationPoint = new Vector3 (bounds.min.x, bounds.min.y, bounds.min.z);
 			dirIndicator = 1;
 			break;
 		case Directions.right:
-			boundsLeft = GetComponentInChildren<Collider> ().bounds;
-			rotationPoint = new Vector3 (boundsLeft.max.x, boundsLeft.min.y, boundsLeft.min.z);
+			bounds = GetComponentInChildren<Collider> ().bounds;
+			rotationPoint = new Vector3 (bounds.max.x, bounds.min.y, bounds.min.z);
 			dirIndicator = -1;
 			break;
 		case Directions.forward:
-			boundsLeft = GetComponentInChildren<Collider> ().bounds;
-			rotationPoint = new Vector3 (boundsLeft.center.x, boundsLeft.min.y, boundsLeft.max.z);
+			bounds = GetComponentInChildren<Collider> ().bounds;
+			rotationPoint = new Vector3 (bounds.center.x, bounds.min.y, bounds.max.z);
 			dirIndicator = 1;
 			break;
 		case Directions.back:
-			boundsLeft = GetComponentInChildren<Collider> ().bounds;
-			rotationPoint = new Vector3 (boundsLeft.center.x, boundsLeft.min.y, boundsLeft.min.z);
+			bounds = GetComponentInChildren<Collider> ().bounds;
+			rotationPoint = new Vector3 (bounds.center.x, bounds.min.y, bounds.min.z);
 			dirIndicator = -1;
 			break;
 		default:

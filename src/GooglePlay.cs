@@ -332,25 +332,25 @@ public class GooglePlay : PlayQueueCommand, IRanking
     void OnPlayerScoreUpdated(GooglePlayResult gpResult)
     {
         Debug.Log(" ::  " + gpResult.response + " : " + gpResult.message + " : " + gpResult.isSuccess );
-        GPScore pay = null;
+        GPScore playerScore = null;
         foreach (LeaderboardCfg cfg in m_leaderboardMapping)
         {
             string _leaderboard = cfg.leaderboardId;
             RCLeaderboard leaderboardEnum = cfg.leaderboardEnum;
             if (GooglePlayManager.Instance.GetLeaderBoard(_leaderboard) != null)
             {
-                if ((pay = GooglePlayManager.Instance.GetLeaderBoard(_leaderboard).GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL)) != null)
+                if ((playerScore = GooglePlayManager.Instance.GetLeaderBoard(_leaderboard).GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL)) != null)
                 {
                     // Rank -1 means no global all-time rank; the friends score is tried instead,
                     // and the board is skipped if there is none.
-                    if (pay.Rank == -1)
+                    if (playerScore.Rank == -1)
                     {
-                        if ((pay = GooglePlayManager.Instance.GetLeaderBoard(_leaderboard).GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS)) == null)
+                        if ((playerScore = GooglePlayManager.Instance.GetLeaderBoard(_leaderboard).GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS)) == null)
                             continue;
 
                     }
 
-                    m_leaderboards[leaderboardEnum] = new RankingData(pay.LongScore, pay.Rank);
+                    m_leaderboards[leaderboardEnum] = new RankingData(playerScore.LongScore, playerScore.Rank);
                     // Updates from many boards are merged into one notification 1.5 s after the
                     // first one.
                     if (!this.IsInvoking("ScoreUpdatedNotify"))

@@ -144,9 +144,9 @@ public class PlayFabManager : MonoBehaviour
 			PlayerPrefsAdapter.PlayFabJosnString = SimpleJson.SerializeObject (result);
 			imageQuantity = result.Contents.Count;
 			contentInfoList = new List<ContentInfo>();
-			foreach (var Text in result.Contents)
+			foreach (var content in result.Contents)
 			{
-				contentInfoList.Add(Text);
+				contentInfoList.Add(content);
 			}
 			canDownloadContent = true;
 		}
